@@ -214,7 +214,7 @@ namespace UnityEngine
         // The loaded objects, active or not, in the order they were made.
         public static readonly List<GameObject> objects = new List<GameObject>();
 
-        // One frame of the given length: first Awake on every script that is new, then Start on
+        // One frame of the given length, with the keys pressed since the last: first Awake on every script that is new, then Start on
         // those of them that are enabled, then Update on the enabled scripts of active objects.
         public static void Frame(float seconds)
         {
@@ -223,7 +223,6 @@ namespace UnityEngine
             foreach (var s in Scripts().Where(s => !s.awoken)) { s.awoken = true; Call(s, "Awake"); }
             foreach (var s in Scripts().Where(s => !s.started)) { if (Live(s)) { s.started = true; Call(s, "Start"); } }
             foreach (var s in Scripts().Where(s => s.started)) { if (Live(s)) Call(s, "Update"); }
-            Input.NextFrame();
         }
 
         // Unloads every object and clears the input, for a new scene built by the host.
