@@ -21,8 +21,7 @@ namespace UnityEngine
         // As in Unity, a destroyed or unloaded object counts as false.
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
 
         public static void Destroy(Object obj)
         {
@@ -220,9 +219,9 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds;
             Input.NextFrame();
-            foreach (var s in Scripts().Where(s => !s.awoken)) { s.awoken = true; Call(s, "Awake"); }
-            foreach (var s in Scripts().Where(s => !s.started)) { if (Live(s)) { s.started = true; Call(s, "Start"); } }
-            foreach (var s in Scripts().Where(s => s.started)) { if (Live(s)) Call(s, "Update"); }
+            foreach (var s in Active<MonoBehaviour>().Where(s => !s.awoken)) { s.awoken = true; Call(s, "Awake"); }
+            foreach (var s in Active<MonoBehaviour>().Where(s => !s.started)) { if (Live(s)) { s.started = true; Call(s, "Start"); } }
+            foreach (var s in Active<MonoBehaviour>().Where(s => s.started)) { if (Live(s)) Call(s, "Update"); }
         }
 
         // Unloads every object and clears the input, for a new scene built by the host.
@@ -233,8 +232,9 @@ namespace UnityEngine
             SceneManagement.SceneManager.activeSceneIndex = 0;
         }
 
-        private static List<MonoBehaviour> Scripts() =>
-            objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+        // The components of type T on active loaded objects, in the order they were made.
+        internal static List<T> Active<T>() =>
+            objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().ToList();
 
         private static bool Live(MonoBehaviour s) => !s.destroyed && s.enabled && s.gameObject.activeSelf;
 
