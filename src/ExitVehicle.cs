@@ -48,7 +48,7 @@ public class ExitVehicle : MonoBehaviour
         }
 
         // Case that manages allowing the requirebutton object to be triggered within the button function above
-        if (requireButtonPress == true)
+        if (requireButtonPress == true && _collision.CompareTag("Player"))
         {
             waitForPress = true;
             return;
