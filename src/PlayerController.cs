@@ -20,9 +20,11 @@ public class PlayerController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // When movement is locked, velocity and the animator are left as they were, not zeroed.
+        // When movement is locked, the player stops and the animator shows it standing.
         if (!canMove)
         {
+            myRigidbody.velocity = new Vector2(0f, 0f);
+            anim.SetBool("PlayerMoving", false);
             return;
         }
 
