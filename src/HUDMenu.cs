@@ -57,9 +57,9 @@ public class HUDMenu : MonoBehaviour
     void Awake()
     {
         DontDestroyOnLoad(gameObject); //Saves the HUD menu when we change scenes
-        // These lookups run once, when this object wakes. A PlayerController, CameraController,
-        // Health, Healing and Sleep must exist then, because Update and the button methods
-        // dereference them.
+        // These lookups run when this object wakes, and again in Update once a later scene has a
+        // new player. A PlayerController, CameraController, Health, Healing and Sleep must exist
+        // then, because Update and the button methods dereference them.
         player = FindObjectOfType<PlayerController>();
         camera = FindObjectOfType<CameraController>();
         health = FindObjectOfType<Health>();
@@ -73,6 +73,17 @@ public class HUDMenu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // This object outlives its scene, so the destroyed player and stats give way to the next
+        // scene's.
+        if (!player && FindObjectOfType<PlayerController>())
+        {
+            player = FindObjectOfType<PlayerController>();
+            camera = FindObjectOfType<CameraController>();
+            health = FindObjectOfType<Health>();
+            restore = FindObjectOfType<Healing>();
+            rested = FindObjectOfType<Sleep>();
+        }
+
         // Assigning different states to the menu
         switch (currentstate)
         {
@@ -352,8 +363,8 @@ public class HUDMenu : MonoBehaviour
         // this method still runs in the current scene.
         SceneManager.LoadScene(0);
         communicationsOn = false;
-        // Destroys the player and camera found in Awake. This HUD object itself stays alive across
-        // the load.
+        // Destroys the player and camera found last. This HUD object itself stays alive across the
+        // load.
         DestroyGameObject();
     }
 
