@@ -100,6 +100,15 @@ public class GameTests
         Assert.True(Loaded("HUD"));
         hud.Opening();
         Assert.Equal(2, SceneManager.activeSceneIndex);
+
+        // The kept HUD takes up the next scene's player and stats; that scene's own HUD is left out.
+        ExampleScene.Build("next");
+        UnityEngine.Object.Destroy(Engine.objects.Last(g => g.name == "HUD"));
+        Frame();
+        hud.gameOptions();
+        Frame();
+        Assert.False(Player.canMove);
+        Assert.False(Script<Sleep>("Bed").enabled);
     }
 
     [Fact]
@@ -127,11 +136,15 @@ public class GameTests
         Assert.Equal(new Vector2(0, 0), body.velocity);
         Assert.False((bool)anim["PlayerMoving"]);
 
-        Player.canMove = false;
+        // Locked while walking, the player stops; the axes no longer reach the animator.
         Input.SetAxis("Horizontal", 1);
         Frame();
+        Player.canMove = false;
+        Input.SetAxis("Horizontal", -1);
+        Frame();
         Assert.Equal(new Vector2(0, 0), body.velocity);
-        Assert.Equal(0.2f, anim["MoveX"]);
+        Assert.False((bool)anim["PlayerMoving"]);
+        Assert.Equal(1f, anim["MoveX"]);
     }
 
     [Fact]
@@ -268,6 +281,7 @@ public class GameTests
         Assert.True(Obj("DialogueBox").activeSelf);
         Touch("Hatch", "OnTriggerExit2D");
         Assert.False(Obj("DialogueBox").activeSelf);
+        Obj("Hatch").SendMessage("OnTriggerEnter2D", new GameObject("Crate").AddComponent<Collider2D>());
         Frame(KeyCode.Return);
         Assert.Equal(0, SceneManager.activeSceneIndex);
 
