@@ -30,10 +30,8 @@ public class OxygenSupply : MonoBehaviour
         OxygenUI.sprite = OxygenBar[Mathf.FloorToInt(currentOxygen)];
 
         // How fast the player's oxygen bar depletes
-        float fillAmount = 1;
-        // fillAmount is always 1, so oxygen falls by damageOxygen per second. At 1 per second a
-        // full 99 empties in 99 seconds.
-        currentOxygen -= (damageOxygen * Time.deltaTime) * fillAmount;
+        // Oxygen falls by damageOxygen per second. At 1 per second a full 99 empties in 99 seconds.
+        currentOxygen -= damageOxygen * Time.deltaTime;
 
 
         // Either cannot go beohnd, or below 0, these values

@@ -27,9 +27,8 @@ public class PowerSupply : MonoBehaviour
         PowerUI.sprite = PowerBar[Mathf.FloorToInt(currentPower)];
 
         // How fast the player's power bar depletes
-        float fillAmount = 1;
         // Drains damagePower per second; at the defaults a full bar lasts 99 seconds.
-        currentPower -= (damagePower * Time.deltaTime) * fillAmount;
+        currentPower -= damagePower * Time.deltaTime;
 
 
         // Either cannot go beohnd, or below 0, these values
