@@ -126,7 +126,6 @@ public class TextBoxManager : MonoBehaviour
         // Only the lines are replaced; currentLine and endAtLine keep their old values.
         if (theText != null)
         {
-            textLines = new string[1];
             textLines = (theText.text.Split('\n'));
         }
     }

@@ -118,7 +118,6 @@ public class TextBoxManagerExposition : MonoBehaviour
         if (theText != null)
         {
             // Only the lines are replaced; currentLine and endAtLine are kept.
-            textLines = new string[1];
             textLines = (theText.text.Split('\n'));
         }
     }
